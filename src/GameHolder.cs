@@ -272,13 +272,13 @@ public class GameHolder : MonoBehaviour
         // stack.
         if(cardsUsed < totalCards - 6)
         {
-            backups[cardsUsed].transform.position = originalPos;
-            backups[cardsUsed].transform.Rotate(0, 180, 0);
-            backups[cardsUsed].tag = "Draggable";
-            for (int i = totalCards - 8; i > cardsUsed; i--)
+            for (int i = totalCards - 8; i >= cardsUsed; i--)
             {
                 backups[i + 1].transform.position = backups[i].transform.position;
             }
+            backups[cardsUsed].transform.position = originalPos;
+            backups[cardsUsed].transform.Rotate(0, 180, 0);
+            backups[cardsUsed].tag = "Draggable";
         }
     }
 
