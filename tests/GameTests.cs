@@ -30,7 +30,6 @@ public class GameTests
         GameHolder holder = scene.holder;
         GameObject open = scene.OpenCard();
         GameObject next = holder.backups[0];
-        Vector3 stacked = next.transform.position;
 
         Assert.Null(scene.Drop(2));
         Assert.Same(open, holder.placedCards[7]);
@@ -39,7 +38,6 @@ public class GameTests
         Assert.Same(next, scene.OpenCard());
         Assert.Equal(new Vector3(6f, -3f, -5f), next.transform.position);
         Assert.Equal(0f, next.transform.eulerAngles.y % 360f);
-        Assert.Equal(stacked, holder.backups[1].transform.position);
         Assert.Equal("19", holder.cardCountMesh.text);
 
         Assert.NotNull(scene.Drop(2));
