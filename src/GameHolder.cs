@@ -376,7 +376,7 @@ public class GameHolder : MonoBehaviour
 
     // ------------- SCORE CALCULATION -------------
 
-    private bool isFlashRoyale(int col)
+    private bool isRoyalFlush(int col)
     {
         CardType t = placedCards[col].GetComponent<CardValue>().cardData.cardType;
         for (int i = 1; i < 5; i++)
@@ -394,7 +394,7 @@ public class GameHolder : MonoBehaviour
         return cards.Zip(cards.Skip(1), (a, b) => a.cardPower + 1 == b.cardPower).All(x => x == true) && cards[0].cardPower == 10;
     }
 
-    private bool isStreetFlash(int col)
+    private bool isStraightFlush(int col)
     {
         CardType t = placedCards[col].GetComponent<CardValue>().cardData.cardType;
         for (int i = 1; i < 5; i++)
@@ -414,7 +414,7 @@ public class GameHolder : MonoBehaviour
         return check1 || check2;
     }
 
-    private bool isCare(int col)
+    private bool isFourOfAKind(int col)
     {
         var cards = placedCards.Where(a => a != null && a.GetComponent<CardValue>() != null && Array.IndexOf(placedCards, a) % 5 == col)
             .Select(a => a.GetComponent<CardValue>().cardData).OrderBy(a => a.cardPower);
@@ -440,7 +440,7 @@ public class GameHolder : MonoBehaviour
         return false;
     }
 
-    private bool isFlash(int col)
+    private bool isFlush(int col)
     {
         CardType t = placedCards[col].GetComponent<CardValue>().cardData.cardType;
         for(int i = 1;i < 5;i++)
@@ -452,7 +452,7 @@ public class GameHolder : MonoBehaviour
         return true;
     }
 
-    private bool isStreet(int col)
+    private bool isStraight(int col)
     {
         var cards = placedCards.Where(a => a != null && a.GetComponent<CardValue>() != null && Array.IndexOf(placedCards, a) % 5 == col)
             .Select(a => a.GetComponent<CardValue>().cardData).OrderBy(a => a.cardPower).ToArray();
@@ -465,13 +465,13 @@ public class GameHolder : MonoBehaviour
         return check1 || check2;
     }
 
-    private bool isTripple(int col)
+    private bool isThreeOfAKind(int col)
     {
         var cards = placedCards.Where(a => a != null && a.GetComponent<CardValue>() != null && Array.IndexOf(placedCards, a) % 5 == col)
             .Select(a => a.GetComponent<CardValue>().cardData).OrderBy(a => a.cardPower);
         if (cards.Count() < 3) return false;
-        var containsTripple = cards.Select(a => cards.Where(b => b.cardPower == a.cardPower).Count()).Contains(3);
-        if (containsTripple)
+        var containsThreeOfAKind = cards.Select(a => cards.Where(b => b.cardPower == a.cardPower).Count()).Contains(3);
+        if (containsThreeOfAKind)
         {
             return true;
         }
@@ -514,16 +514,16 @@ public class GameHolder : MonoBehaviour
     private int GetScore(int col)
     {
         try {
-            if (isFlashRoyale(col)) return scores[0];
+            if (isRoyalFlush(col)) return scores[0];
         } catch (Exception ex) { }
         try
         {
-            if (isStreetFlash(col)) return scores[1];
+            if (isStraightFlush(col)) return scores[1];
         }
         catch (Exception ex) { }
         try
         {
-            if (isCare(col)) return scores[2];
+            if (isFourOfAKind(col)) return scores[2];
         }
         catch (Exception ex) { }
         try
@@ -532,13 +532,13 @@ public class GameHolder : MonoBehaviour
         }
         catch (Exception ex) { }
         try {
-            if (isFlash(col)) return scores[4];
+            if (isFlush(col)) return scores[4];
         } catch (Exception ex){}
         try {
-            if (isStreet(col)) return scores[5];
+            if (isStraight(col)) return scores[5];
         } catch (Exception ex) { }
         try { 
-        if (isTripple(col)) return scores[6];
+        if (isThreeOfAKind(col)) return scores[6];
         } catch (Exception ex) { }
         try{
         if (isTwoPairs(col)) return scores[7];
