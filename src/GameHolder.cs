@@ -313,9 +313,9 @@ public class GameHolder : MonoBehaviour
             // stay untouched.
             Place(go, slots[i], false);
         }
-        Card card2 = CardPool.instance.GetNextCard();
-        originalCard.GetComponent<CardValue>().cardData = card2;
-        originalCard.transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = card2.cardImage;
+        Card openCard = CardPool.instance.GetNextCard();
+        originalCard.GetComponent<CardValue>().cardData = openCard;
+        originalCard.transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = openCard.cardImage;
     }
 
     public void GameOver()
@@ -405,13 +405,13 @@ public class GameHolder : MonoBehaviour
         }
         var cards = placedCards.Where(a => a != null && a.GetComponent<CardValue>() != null && Array.IndexOf(placedCards, a) % 5 == col)
             .Select(a => a.GetComponent<CardValue>().cardData).OrderBy(a => a.cardPower).ToArray();
-        var cards2 = placedCards.Where(a => a != null && a.GetComponent<CardValue>() != null && Array.IndexOf(placedCards, a) % 5 == col)
+        var aceLowCards = placedCards.Where(a => a != null && a.GetComponent<CardValue>() != null && Array.IndexOf(placedCards, a) % 5 == col)
             .Select(a => a.GetComponent<CardValue>().cardData).OrderBy(a => a.cardPower == 14 ? 1 : a.cardPower).ToArray();
         if (cards.Length != 5) return false;
-        if (cards2.Length != 5) return false;
-        var check1 = cards.Zip(cards.Skip(1), (a, b) => a.cardPower + 1 == b.cardPower).All(x => x == true);
-        var check2 = cards2.Zip(cards2.Skip(1), (a, b) => (a.cardPower == 14 ? 1 : a.cardPower) + 1 == b.cardPower).All(x => x == true);
-        return check1 || check2;
+        if (aceLowCards.Length != 5) return false;
+        var straight = cards.Zip(cards.Skip(1), (a, b) => a.cardPower + 1 == b.cardPower).All(x => x == true);
+        var aceLowStraight = aceLowCards.Zip(aceLowCards.Skip(1), (a, b) => (a.cardPower == 14 ? 1 : a.cardPower) + 1 == b.cardPower).All(x => x == true);
+        return straight || aceLowStraight;
     }
 
     private bool isFourOfAKind(int col)
@@ -456,13 +456,13 @@ public class GameHolder : MonoBehaviour
     {
         var cards = placedCards.Where(a => a != null && a.GetComponent<CardValue>() != null && Array.IndexOf(placedCards, a) % 5 == col)
             .Select(a => a.GetComponent<CardValue>().cardData).OrderBy(a => a.cardPower).ToArray();
-        var cards2 = placedCards.Where(a => a != null && a.GetComponent<CardValue>() != null && Array.IndexOf(placedCards, a) % 5 == col)
+        var aceLowCards = placedCards.Where(a => a != null && a.GetComponent<CardValue>() != null && Array.IndexOf(placedCards, a) % 5 == col)
             .Select(a => a.GetComponent<CardValue>().cardData).OrderBy(a => a.cardPower == 14 ? 1 : a.cardPower).ToArray();
         if (cards.Length != 5) return false;
-        if (cards2.Length != 5) return false;
-        var check1 = cards.Zip(cards.Skip(1), (a, b) => a.cardPower + 1 == b.cardPower).All(x => x == true);
-        var check2 = cards2.Zip(cards2.Skip(1), (a, b) => (a.cardPower == 14 ? 1 : a.cardPower) + 1 == b.cardPower).All(x => x == true);
-        return check1 || check2;
+        if (aceLowCards.Length != 5) return false;
+        var straight = cards.Zip(cards.Skip(1), (a, b) => a.cardPower + 1 == b.cardPower).All(x => x == true);
+        var aceLowStraight = aceLowCards.Zip(aceLowCards.Skip(1), (a, b) => (a.cardPower == 14 ? 1 : a.cardPower) + 1 == b.cardPower).All(x => x == true);
+        return straight || aceLowStraight;
     }
 
     private bool isThreeOfAKind(int col)
@@ -572,23 +572,23 @@ public class GameHolder : MonoBehaviour
     {
         int score = 0;
         RecordHolder.score = "";
-        int[] arr = new int[scores.Length];
+        int[] handTotals = new int[scores.Length];
         for (int i = 0; i < 5; i++)
         {
             int deltaScore = GetScore(i);
             if (deltaScore != 0)
             {
                 // Adds up points per hand type, so two full houses are listed once at 24000.
-                arr[Array.IndexOf(scores, deltaScore)] += deltaScore;
+                handTotals[Array.IndexOf(scores, deltaScore)] += deltaScore;
                 score += deltaScore;
             }
         }
-        for (int i = 0; i < arr.Length; i++)
+        for (int i = 0; i < handTotals.Length; i++)
         {
-            if (arr[i] != 0)
+            if (handTotals[i] != 0)
             {
                 string name = GetString(scores[i]);
-                RecordHolder.score += (name + " " + arr[i] + " ");
+                RecordHolder.score += (name + " " + handTotals[i] + " ");
             }
         }
         // Time bonus is 10 points per whole second left, for example 42.9 seconds gives 420. A
