@@ -64,8 +64,8 @@ public class GameHolder : MonoBehaviour
 
     public GameObject[] scoreSlots;
 
-    public TMPro.TextMeshProUGUI scoreTextName;
-    public TMPro.TextMeshProUGUI scoreTextAmount;
+    public TextMeshProUGUI scoreTextName;
+    public TextMeshProUGUI scoreTextAmount;
     public GameObject[] scoreExplain;
     private int scoreCol;
 
@@ -85,7 +85,7 @@ public class GameHolder : MonoBehaviour
             else
             {
                 loadOverlay.SetActive(true);
-                SceneManager.LoadScene("ScoreScene");
+                SceneManager.LoadScene(ScoreScene);
             }
             return;
         }
@@ -109,7 +109,7 @@ public class GameHolder : MonoBehaviour
             else
             {
                 loadOverlay.SetActive(true);
-                SceneManager.LoadScene("ScoreScene");
+                SceneManager.LoadScene(ScoreScene);
             }
             return;
         } else
