@@ -343,10 +343,9 @@ public class GameHolder : MonoBehaviour
 
     public void Abandon()
     {
-        int score = 0;
         // An abandoned match records a zero score with the abort label.
         RecordHolder.score = abortString;
-        RecordHolder.scoreInt = score;
+        RecordHolder.scoreInt = 0;
         RecordHolder.abandoned = true;
         maxTime = 300;
         SceneManager.LoadScene(ScoreScene);
@@ -391,7 +390,7 @@ public class GameHolder : MonoBehaviour
             .Select(a => a.GetComponent<CardValue>().cardData).OrderBy(a => a.cardPower).ToArray();
         if (cards.Length != 5) return false;
         // Ace is 14, so a royal flush is a straight that starts at 10.
-        return cards.Zip(cards.Skip(1), (a, b) => a.cardPower + 1 == b.cardPower).All(x => x == true) && cards[0].cardPower == 10;
+        return cards.Zip(cards.Skip(1), (a, b) => a.cardPower + 1 == b.cardPower).All(x => x) && cards[0].cardPower == 10;
     }
 
     private bool isStraightFlush(int col)
@@ -409,8 +408,8 @@ public class GameHolder : MonoBehaviour
             .Select(a => a.GetComponent<CardValue>().cardData).OrderBy(a => a.cardPower == 14 ? 1 : a.cardPower).ToArray();
         if (cards.Length != 5) return false;
         if (aceLowCards.Length != 5) return false;
-        var straight = cards.Zip(cards.Skip(1), (a, b) => a.cardPower + 1 == b.cardPower).All(x => x == true);
-        var aceLowStraight = aceLowCards.Zip(aceLowCards.Skip(1), (a, b) => (a.cardPower == 14 ? 1 : a.cardPower) + 1 == b.cardPower).All(x => x == true);
+        var straight = cards.Zip(cards.Skip(1), (a, b) => a.cardPower + 1 == b.cardPower).All(x => x);
+        var aceLowStraight = aceLowCards.Zip(aceLowCards.Skip(1), (a, b) => (a.cardPower == 14 ? 1 : a.cardPower) + 1 == b.cardPower).All(x => x);
         return straight || aceLowStraight;
     }
 
@@ -460,8 +459,8 @@ public class GameHolder : MonoBehaviour
             .Select(a => a.GetComponent<CardValue>().cardData).OrderBy(a => a.cardPower == 14 ? 1 : a.cardPower).ToArray();
         if (cards.Length != 5) return false;
         if (aceLowCards.Length != 5) return false;
-        var straight = cards.Zip(cards.Skip(1), (a, b) => a.cardPower + 1 == b.cardPower).All(x => x == true);
-        var aceLowStraight = aceLowCards.Zip(aceLowCards.Skip(1), (a, b) => (a.cardPower == 14 ? 1 : a.cardPower) + 1 == b.cardPower).All(x => x == true);
+        var straight = cards.Zip(cards.Skip(1), (a, b) => a.cardPower + 1 == b.cardPower).All(x => x);
+        var aceLowStraight = aceLowCards.Zip(aceLowCards.Skip(1), (a, b) => (a.cardPower == 14 ? 1 : a.cardPower) + 1 == b.cardPower).All(x => x);
         return straight || aceLowStraight;
     }
 
@@ -515,37 +514,37 @@ public class GameHolder : MonoBehaviour
     {
         try {
             if (isRoyalFlush(col)) return scores[0];
-        } catch (Exception ex) { }
+        } catch (Exception) { }
         try
         {
             if (isStraightFlush(col)) return scores[1];
         }
-        catch (Exception ex) { }
+        catch (Exception) { }
         try
         {
             if (isFourOfAKind(col)) return scores[2];
         }
-        catch (Exception ex) { }
+        catch (Exception) { }
         try
         {
             if (isFullHouse(col)) return scores[3];
         }
-        catch (Exception ex) { }
+        catch (Exception) { }
         try {
             if (isFlush(col)) return scores[4];
-        } catch (Exception ex){}
+        } catch (Exception){}
         try {
             if (isStraight(col)) return scores[5];
-        } catch (Exception ex) { }
+        } catch (Exception) { }
         try { 
         if (isThreeOfAKind(col)) return scores[6];
-        } catch (Exception ex) { }
+        } catch (Exception) { }
         try{
         if (isTwoPairs(col)) return scores[7];
-        } catch (Exception ex){}
+        } catch (Exception){}
         try{
         if (isPair(col)) return scores[8];
-        } catch (Exception ex) { }
+        } catch (Exception) { }
         return 0;
     }
 
