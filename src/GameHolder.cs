@@ -141,7 +141,7 @@ public class GameHolder : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        placedCards = new GameObject[25];
+        placedCards = new GameObject[totalCards];
         slotsAvailable = new bool[5];
         for (int i = 0; i < 5; i++)
         {
